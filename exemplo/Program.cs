@@ -98,7 +98,8 @@ public static class Exemplo
         return new Vector2((c[0].x + c[2].x) / 2, (c[0].y + c[2].y) / 2);
     }
 
-    static Vector3[] cantos(RectTransform rt){
+    // World corners moved to screen coordinates.
+    public static Vector3[] cantos(RectTransform rt){
         var c = new Vector3[4];
         rt.GetWorldCorners(c);
         Vector3 meiaTela = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);

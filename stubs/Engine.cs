@@ -26,8 +26,9 @@ namespace UnityEngine
         public static int frameCount;
 
         /// <summary>Components of the active objects of the loaded scenes, in drawing order.</summary>
-        public static IEnumerable<T> Scene<T>() => objects.Where(o => o.transform.parent == null && !o.asset).ToList()
-            .SelectMany(Tree).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
+        public static IEnumerable<T> Scene<T>() => Roots().SelectMany(Tree).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
+
+        static List<GameObject> Roots() => objects.Where(o => o.transform.parent == null && !o.asset).ToList();
 
         static IEnumerable<GameObject> Tree(GameObject g) => new[] { g }.Concat(g.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
@@ -35,7 +36,7 @@ namespace UnityEngine
         {
             if (pendingScene != null)
             {
-                foreach (GameObject g in objects.Where(o => o.transform.parent == null && !o.asset && !o.kept).ToList()) Object.DestroyImmediate(g);
+                foreach (GameObject g in Roots().Where(o => !o.kept)) Object.DestroyImmediate(g);
                 sceneName = pendingScene;
                 pendingScene = null;
                 scenes[sceneName]();
@@ -72,7 +73,7 @@ namespace UnityEngine
         /// <summary>Ends every scene object, kept ones too, and every coroutine; assets stay.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects.Where(o => o.transform.parent == null && !o.asset).ToList()) Object.DestroyImmediate(g);
+            foreach (GameObject g in Roots()) Object.DestroyImmediate(g);
             coroutines.Clear();
             toDestroy.Clear();
             pendingScene = null;

@@ -48,8 +48,7 @@ public abstract class Jogo
 
     // The object's rect on screen.
     protected static Rect naTela(string nome){
-        var c = new Vector3[4];
-        de<RectTransform>(nome).GetWorldCorners(c);
-        return new Rect(c[0].x + Screen.width / 2f, c[0].y + Screen.height / 2f, c[2].x - c[0].x, c[2].y - c[0].y);
+        Vector3[] c = Exemplo.cantos(de<RectTransform>(nome));
+        return new Rect(c[0].x, c[0].y, c[2].x - c[0].x, c[2].y - c[0].y);
     }
 }
