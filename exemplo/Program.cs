@@ -36,9 +36,7 @@ public static class Exemplo
         try {
             switch (a[0]){
                 case "clicar":
-                    Vector2 ponto = centro(a[1]);
-                    Engine.PointerDown(ponto);
-                    Engine.PointerUp(ponto);
+                    clicar(a[1]);
                     break;
                 case "arrastar":
                     arrastar(centro(a[1]), a.Length > 3 ? new Vector2(numero(a[2]), numero(a[3])) : centro(a[2]));
@@ -75,6 +73,13 @@ public static class Exemplo
             return;
         }
         Engine.Frame();
+    }
+
+    // Pointer down and up on the object's centre, with no frame between.
+    public static void clicar(string nome){
+        Vector2 ponto = centro(nome);
+        Engine.PointerDown(ponto);
+        Engine.PointerUp(ponto);
     }
 
     // Down on the object, a frame, the pointer moved there in four steps with a frame after each, up.

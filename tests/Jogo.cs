@@ -34,13 +34,8 @@ public abstract class Jogo
     protected static void cmd(string linha) => Exemplo.executar(linha);
 
     // Pointer down and up on the object, with no frame after.
-    protected static void clicar(string nome){
-        Vector2 ponto = Exemplo.centro(nome);
-        Engine.PointerDown(ponto);
-        Engine.PointerUp(ponto);
-    }
+    protected static void clicar(string nome) => Exemplo.clicar(nome);
 
-    protected static GameObject achar(string nome) => GameObject.Find(nome);
     protected static Transform t(string nome) => GameObject.Find(nome).transform;
     protected static bool ativo(string nome) => GameObject.Find(nome) != null;
     protected static T de<T>(string nome) => GameObject.Find(nome).GetComponent<T>();
