@@ -13,7 +13,7 @@ public class TelaInicial : MonoBehaviour
     void Start()
     {
 
-        if (PlayerPrefs.HasKey("fase_salva"))
+        if (PlayerPrefs.HasKey(GameManager.FASE_SALVA))
         {
             continuar.SetActive(true);
         }
